@@ -102,6 +102,7 @@ public class GameController : MonoBehaviour
     void SetupRecording()
     {
         rec = cars[0].gameObject.AddComponent<Recorder>();
+        if (Global.startRecordingOnLoad) rec.StartRecording();
 
         recPlayers = new RecordingPlayer[cars.Length - 1];
         for (int i = 1; i < cars.Length; i++)
@@ -276,7 +277,7 @@ public class GameController : MonoBehaviour
 
     public void ShowAdOrContinue()
     {
-        MIVEFEN.MoPubLib.AdManagerBase<MIVEFEN.MoPub.Implementation.AdManager200>.IncrementGameCounter();
+        TBE.MoPubLib.AdManagerBase<TBE.MoPub.Implementation.AdManager200>.IncrementGameCounter();
         ReloadLevel();
     }
 

@@ -44,6 +44,7 @@ public class MenuController : MonoBehaviour, IEscapeBackable {
 		Global.Init();
 		
 		carSelectPane.Init();
+		gcDeniedPopup.GetComponent<PopupGPS>().Init();
 		
 		Application.targetFrameRate = 60;
 		

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class Car : MonoBehaviour
+{
+  public CarModel type;
+  public string playerName;
+}
