@@ -17,9 +17,10 @@ public static class Game
 
   /// <summary>Puts every static field of the engine, the game and the example back to its value at
   /// the first call: collections emptied, plain objects copied afresh.</summary>
-  public static void Reset()
+  public static void Reset(bool newFolder = true)
   {
-    Environment.SetEnvironmentVariable("PERSISTENT_DATA_PATH", Path.Combine(Path.GetTempPath(), "racing-tests", Guid.NewGuid().ToString()));
+    if (newFolder)
+      Environment.SetEnvironmentVariable("PERSISTENT_DATA_PATH", Path.Combine(Path.GetTempPath(), "racing-tests", Guid.NewGuid().ToString()));
     if (firstValues == null)
       firstValues = new[] { typeof(Engine), typeof(Global), typeof(Scenes) }.SelectMany(a => a.Assembly.GetTypes())
         .Where(type => !type.ContainsGenericParameters)
@@ -47,6 +48,17 @@ public static class Game
       Reset();
     Engine.LoadScene(scene);
     Engine.Frame();
+  }
+
+  /// <summary>What the game and its stand-ins print while the action runs.</summary>
+  public static string Output(Action action)
+  {
+    var before = Console.Out;
+    var text = new StringWriter();
+    Console.SetOut(text);
+    try { action(); }
+    finally { Console.SetOut(before); }
+    return text.ToString();
   }
 
   public static T Get<T>(string name) where T : class
