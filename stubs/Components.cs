@@ -61,9 +61,20 @@ namespace UnityEngine
   public class AudioSource : Component
   {
     public string clip = "";
-    public float volume = 1;
+    float ownVolume = 1;
     public bool loop;
     public bool isPlaying;
+
+    public float volume
+    {
+      get { return ownVolume; }
+      set
+      {
+        if (isPlaying && value != ownVolume)
+          Console.WriteLine("[audio] " + clip + " volume " + value.ToString("0.00"));
+        ownVolume = value;
+      }
+    }
 
     public void Play()
     {
