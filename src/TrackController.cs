@@ -11,7 +11,7 @@ public class TrackController : MonoBehaviour
   public Transform[] buoys;
   public Transform[] gridSpots;
   public int laps = 3;
-  public float buoyRadius = 15;
+  public float buoyRadius = 25;
   public float barelyWonMargin = 1, equalLapsMargin = 1;
 
   public int lapCount;
