@@ -160,7 +160,8 @@ public class RaceTests
     Assert.Equal(1, AdManager200.gameCounter);
     Assert.Equal("Canyon Track", Application.loadedLevelName);
     Assert.Equal("3", Game.Text("Countdown"));
-    Host.Touch("QuitButton");
+    AdManager200.ReceiveInterstitial();
+    Assert.Contains("[ads] interstitial shown", Game.Output(() => Host.Touch("QuitButton")));
     Assert.Equal(1, Time.timeScale);
     Assert.Equal("Main", Application.loadedLevelName);
   }
