@@ -164,15 +164,10 @@ namespace UnityEngine
   {
     static System.Random random = new System.Random();
 
-    /// <summary>The top is excluded for ints, included for floats.</summary>
+    /// <summary>The top is excluded.</summary>
     public static int Range(int min, int max)
     {
       return max <= min ? min : random.Next(min, max);
-    }
-
-    public static float Range(float min, float max)
-    {
-      return min + (float)random.NextDouble() * (max - min);
     }
   }
 }
