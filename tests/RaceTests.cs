@@ -40,6 +40,7 @@ public class RaceTests
     Host.Touch("CarSelectButton");
     Host.Touch("Race");
     Engine.Run(1.5f);
+    Assert.Equal(new[] { "screen Menu", "event Main/Main/Main", "event Controls Select/Controls Select/Controls Select", "event Car Select/Car Select/Car Select", "event Track Select/Track Select/Track Select", "screen Game: Swipe" }, GoogleAnalyticsV4.getInstance().logged);
     Assert.Equal("3", Game.Text("Countdown"));
     Assert.False(Game.Shown("Controls"));
     Assert.Equal(4, game.cars.Length);

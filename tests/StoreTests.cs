@@ -101,18 +101,4 @@ public class StoreTests
     Assert.Equal(new[] { "LEADERBOARD_ID_BESTLAP_AZNOM=120500", "LEADERBOARD_ID_BESTLAP_CANYON=75000", "LEADERBOARD_ID_BESTLAP_RAVINE=70000" }, PlayGameServices.scores);
     Assert.Equal(new[] { "ACHIEVEMENT_ID_TRACK_3_LAP", "ACHIEVEMENT_ID_TRACK_4_LAP" }, PlayGameServices.achievements);
   }
-
-  [Fact]
-  public void MenuScreensAndPaneEventsAreLogged()
-  {
-    Game.Open("Main");
-    PlayerData.trainingRaces = 0;
-    Host.Touch("Play");
-    Host.Touch("ControlsSwipe");
-    Host.Touch("CarSelectButton");
-    Host.Touch("Race");
-    Engine.Run(1.5f);
-    var logged = GoogleAnalyticsV4.getInstance().logged;
-    Assert.Equal(new[] { "screen Menu", "event Main/Main/Main", "event Controls Select/Controls Select/Controls Select", "event Car Select/Car Select/Car Select", "event Track Select/Track Select/Track Select", "screen Game: Swipe" }, logged);
-  }
 }
