@@ -104,11 +104,12 @@ public static class Host
       case "back": Back(); break;
       case "tilt": Tilt(float.Parse(arg, System.Globalization.CultureInfo.InvariantCulture)); break;
       case "net": Net(arg == "on"); break;
+      case "ad": TBE.MoPub.Implementation.AdManager200.ReceiveInterstitial(); break;
       case "wait": Engine.Run(float.Parse(arg, System.Globalization.CultureInfo.InvariantCulture)); break;
       case "show": Console.Write(Show()); break;
       case "quit": return false;
       case "": break;
-      default: Console.WriteLine("commands: touch NAME, hold NAME, release NAME, drag NAME X, back, tilt X, net on|off, wait SECONDS, show, quit"); break;
+      default: Console.WriteLine("commands: touch NAME, hold NAME, release NAME, drag NAME X, back, tilt X, net on|off, ad, wait SECONDS, show, quit"); break;
     }
     return !Engine.quit;
   }

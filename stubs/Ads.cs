@@ -1,5 +1,6 @@
 // Stand-in for the ad library (interstitial ads). Nothing is downloaded: no interstitial is ready
-// until a test's own call makes one; a shown ad prints and is dismissed at once.
+// until one arrives from a test or from the example's `ad` command; a shown ad prints and is
+// dismissed at once.
 using System;
 
 namespace TBE.MoPubLib
@@ -28,10 +29,10 @@ namespace TBE.MoPub.Implementation
 
     public void Init()
     {
-      Console.WriteLine("[ads] ready");
+      Console.WriteLine("[ads] ad library started");
     }
 
-    /// <summary>For tests only: an interstitial arrives.</summary>
+    /// <summary>An interstitial arrives (from a test or from the example's `ad` command).</summary>
     public static void ReceiveInterstitial()
     {
       interstitialReady = true;

@@ -1,6 +1,7 @@
 // Stand-in for the Play Games plug-in: sign-in of the local player (named by the GPS_PLAYER_NAME
 // environment variable), boards and achievements kept in memory and printed. Like the service, it
-// answers on a later frame.
+// answers on a later frame; with the environment variable GPS_SIGN_IN=no the player declines each
+// sign-in and stays signed out.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -23,6 +24,13 @@ namespace Prime31
       Console.WriteLine("[play games] signing in");
       Engine.Later(() =>
       {
+        if (Environment.GetEnvironmentVariable("GPS_SIGN_IN") == "no")
+        {
+          Console.WriteLine("[play games] sign-in declined");
+          GPGManager.Failed("declined");
+          GPSCallback.SignInError("declined");
+          return;
+        }
         signedIn = true;
         Console.WriteLine("[play games] signed in as " + getLocalPlayerInfo().name);
         GPGManager.Succeeded(getLocalPlayerInfo().name);
@@ -82,6 +90,11 @@ namespace Prime31
     {
       authenticationSucceededEvent?.Invoke(name);
     }
+
+    internal static void Failed(string error)
+    {
+      authenticationFailedEvent?.Invoke(error);
+    }
   }
 
   public static class GPSCallback
@@ -92,6 +105,11 @@ namespace Prime31
     internal static void SignedIn()
     {
       SignedInEvent?.Invoke();
+    }
+
+    internal static void SignInError(string reason)
+    {
+      SignInErrorEvent?.Invoke(reason);
     }
   }
 }
