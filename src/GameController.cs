@@ -52,8 +52,9 @@ public class GameController : MonoBehaviour
 
         Screen.sleepTimeout = 300;
 
-        // Set on every scene load, before Start reads it in LoadRace.
-        Global.raceData.trackInfo.lapOverride = 1;
+        // A training race runs a single lap; set before Start reads it in LoadRace.
+        if (PlayerData.trainingRaces > 0)
+            Global.raceData.trackInfo.lapOverride = 1;
     }
 
     void CreateDebugRace()

@@ -23,11 +23,9 @@ public static class GameServices {
 	
 	private static bool initialized = false;
 	
-	/// <summary>
-	/// AllColors has no entry, so reporting it would throw KeyNotFoundException.
-	/// </summary>
 	static readonly Dictionary<AchievID, string> androidAchievIDMap = new Dictionary<AchievID, string>() {
 		{ AchievID.AllTracks, "ACHIEVEMENT_ID_ALL_TRACKS" },
+		{ AchievID.AllColors, "ACHIEVEMENT_ID_ALL_COLORS" },
 		{ AchievID.AllCarsAllColors, "ACHIEVEMENT_ID_ALL_CARS_ALL_COLORS" },
 		{ AchievID.AllCars, "ACHIEVEMENT_ID_ALL_CARS" },
 		{ AchievID.MaxSpeed1, "ACHIEVEMENT_ID_MAX_SPEED_1" },

@@ -126,12 +126,9 @@ public class MenuController : MonoBehaviour, IEscapeBackable {
 		AnalyticsManager.ReportEvent("Track Select");
 	}
 	
-	/// <summary>
-	/// Returns to car select but reports "Main" to analytics.
-	/// </summary>
 	public void BackFromTrackSelect() {
 		SwitchToPane(carSelectPane);
-		AnalyticsManager.ReportEvent("Main");
+		AnalyticsManager.ReportEvent("Car Select");
 	}
 	
 	/// <summary>

@@ -1,3 +1,5 @@
+using System.Linq;
+
 /// <summary>
 /// carInfos[0] is always the player; slots 1 and up are opponents.
 /// </summary>
@@ -57,7 +59,7 @@ public class RaceData
   {
     var playerCarModel = carInfos[0].model;
     // Shuffling decides which opponent slot gets which selection rule.
-    var opponentIndices = new int[] { 1, 2, 3 };
+    var opponentIndices = new int[] { 1, 2, 3 }.Take(carInfos.Length - 1).ToArray();
     opponentIndices.Shuffle();
 
     if (carInfos.Length > 1)

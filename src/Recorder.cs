@@ -55,9 +55,9 @@ public class Recorder : MonoBehaviour
         {
             // Position keeps 2 decimals, rotation 1 and time 3. Every snapshot ends with a
             // newline.
-            builder.AppendFormat("{0:0.00},{1:0.00},{2:0.00} ", position.x, position.y, position.z);
-            builder.AppendFormat("{0:0.0},{1:0.0},{2:0.0} ", rotation.x, rotation.y, rotation.z);
-            builder.AppendFormat("{0:0.000}", time);
+            builder.AppendFormat(CultureInfo.InvariantCulture, "{0:0.00},{1:0.00},{2:0.00} ", position.x, position.y, position.z);
+            builder.AppendFormat(CultureInfo.InvariantCulture, "{0:0.0},{1:0.0},{2:0.0} ", rotation.x, rotation.y, rotation.z);
+            builder.AppendFormat(CultureInfo.InvariantCulture, "{0:0.000}", time);
             builder.Append('\n');
 
             return builder;

@@ -14,14 +14,14 @@ public class ResizeMenu : MonoBehaviour {
 			// Only y is read from the world position; x is replaced and z is set to 0.
 			Vector3 leftButtonScale = leftButtonsList[i].transform.position;
 			leftButtonsList[i].transform.localPosition = new Vector3(
-				Screen.width / Screen.height * (-scalerFactor), leftButtonScale.y, 0);
+				(float)Screen.width / Screen.height * (-scalerFactor), leftButtonScale.y, 0);
 			
 		}
 		
 		for(int i = 0; i < rightButtonsList.Length; i ++){
 			Vector3 rightButtonScale = rightButtonsList[i].transform.position;
 			rightButtonsList[i].transform.localPosition = new Vector3(
-				Screen.width / Screen.height * scalerFactor, rightButtonScale.y, 0);
+				(float)Screen.width / Screen.height * scalerFactor, rightButtonScale.y, 0);
 		}
 	}
 }

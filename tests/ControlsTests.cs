@@ -1,3 +1,4 @@
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using UnityEngine;
@@ -68,6 +69,7 @@ public class ControlsTests
   public void RecordedRacesAreNumberedPerModelAndReadBack()
   {
     Game.Reset();
+    CultureInfo.CurrentCulture = new CultureInfo("de-DE");
     Global.startRecordingOnLoad = true;
     PlayerPrefs.SetString("Player", "You;0;0,0,0,0,0,0;0;You;0;0");
     PlayerPrefs.SetInt("SteeringMethod", 0);
@@ -96,6 +98,7 @@ public class ControlsTests
     Assert.True(File.Exists(Path.Combine(dir, "Vice2.txt")));
     Recorder.ClearRacesForCurrentTrack();
     Assert.Empty(Directory.GetFiles(dir));
+    CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
   }
 
   [Fact]

@@ -22,6 +22,7 @@ public class MenuTests
   public void MenuButtonsOpenTheirPagesAndBackClosesThemInOrder()
   {
     OpenMenu();
+    Assert.Equal(-1280f / 720 * 1.15f, Host.Find("Options").transform.localPosition.x, 3);
     Assert.True(AudioControl.instance.music.isPlaying);
     Assert.Contains("screen Menu", GoogleAnalyticsV4.getInstance().logged);
     Assert.Contains("[play games] leaderboards", Game.Output(() => Host.Touch("Ranking")));
@@ -109,6 +110,7 @@ public class MenuTests
     Host.Touch("CarSelectButton");
     Assert.Equal((CarModel.Bullet, 1), (Global.raceData.carInfos[0].model, Global.raceData.carInfos[0].skin));
     Assert.Equal(4, Global.raceData.carInfos.Length);
+    Assert.All(Enumerable.Range(0, 20).Select(i => new RaceData(2)), race => Assert.DoesNotContain(null, race.carInfos));
     Assert.All(Global.raceData.carInfos.Skip(1), c => Assert.False(string.IsNullOrEmpty(c.name)));
     Assert.StartsWith("Player;1;0,1,0,0,0,0;", PlayerPrefs.GetString("Player"));
     Assert.True(Game.Shown("TrackSelect"));

@@ -54,6 +54,8 @@ public class RaceTests
     game.cars[0].GetComponent<Drivetrain>().speed = 70;
     Engine.Frame();
     Drive(game.cars[0], 1, 2, 3, 0);
+    Assert.False(Game.Shown("Results"));
+    Drive(game.cars[0], 1, 2, 3, 0);
     Assert.StartsWith("1. Player 0:0", Game.Text("Place1"));
     Assert.EndsWith(" <", Game.Text("Place1"));
     Assert.False(game.cars[0].GetComponent<CarController>().enabled);
@@ -62,7 +64,7 @@ public class RaceTests
     Assert.Equal(1, PlayerStats.timesRacedOnTracks[0]);
     Assert.Equal(1, PlayerStats.timesRacedWithCars[0][0]);
     Assert.Contains("LEADERBOARD_ID_BESTLAP_MONZA", PlayGameServices.scores.Single());
-    Engine.Run(15);
+    Engine.Run(30);
     var rows = Enumerable.Range(1, 4).Select(i => Game.Text("Place" + i)).ToList();
     Assert.All(rows.Skip(1), row => Assert.DoesNotContain("<", row));
     Assert.Equal(rows.Skip(1).OrderBy(row => row.Split(' ')[2]), rows.Skip(1));
@@ -72,7 +74,6 @@ public class RaceTests
   public void OpponentsFinishingFirstLoseTheSessionAndLapsCountByTheTrack()
   {
     StartRace();
-    game.track.Init(game, -1);
     Assert.Equal(2, game.track.lapCount);
     Engine.Run(30);
     Assert.Equal(1, SessionInfo.gamesLost);
@@ -102,7 +103,6 @@ public class RaceTests
   public void CloseWinWithEqualLapsEarnsBothAchievements()
   {
     StartRace();
-    game.track.Init(game, -1);
     foreach (var player in game.recPlayers)
       player.enabled = false;
     Drive(game.cars[0], 1, 2, 3, 0, 1, 2, 3, 0);

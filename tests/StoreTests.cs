@@ -98,7 +98,8 @@ public class StoreTests
     GameServices.ReportTimes(new TrackInfo(TrackInfo.Track.Canyon), 75, 300);
     GameServices.ReportTimes(new TrackInfo(TrackInfo.Track.Canyon, true), 70, 300, false);
     GameServices.ReportTimes(new TrackInfo(TrackInfo.Track.Test), 50, 300);
+    GameServices.ReportAchiev(GameServices.AchievID.AllColors);
     Assert.Equal(new[] { "LEADERBOARD_ID_BESTLAP_AZNOM=120500", "LEADERBOARD_ID_BESTLAP_CANYON=75000", "LEADERBOARD_ID_BESTLAP_RAVINE=70000" }, PlayGameServices.scores);
-    Assert.Equal(new[] { "ACHIEVEMENT_ID_TRACK_3_LAP", "ACHIEVEMENT_ID_TRACK_4_LAP" }, PlayGameServices.achievements);
+    Assert.Equal(new[] { "ACHIEVEMENT_ID_TRACK_3_LAP", "ACHIEVEMENT_ID_TRACK_4_LAP", "ACHIEVEMENT_ID_ALL_COLORS" }, PlayGameServices.achievements);
   }
 }
