@@ -211,28 +211,28 @@ public static class GameServices {
 	
 	// leaderboard stuff //
 	private static void ReportScore(string id, long val){
-		string ganId = string.Empty;
+		string androidLeaderboardID = string.Empty;
 		
 		// Only bestlap IDs are mapped, so totaltime reports are dropped here.
 		switch(id){
 			case "bestlap_monza":
-				ganId = "LEADERBOARD_ID_BESTLAP_MONZA";
+				androidLeaderboardID = "LEADERBOARD_ID_BESTLAP_MONZA";
 				break;
 			
 			case "bestlap_canyon":
-				ganId = "LEADERBOARD_ID_BESTLAP_CANYON";
+				androidLeaderboardID = "LEADERBOARD_ID_BESTLAP_CANYON";
 				break;
 			
 			case "bestlap_aznom":
-				ganId = "LEADERBOARD_ID_BESTLAP_AZNOM";
+				androidLeaderboardID = "LEADERBOARD_ID_BESTLAP_AZNOM";
 				break;
 			
 			case "bestlap_ravine":
-				ganId = "LEADERBOARD_ID_BESTLAP_RAVINE";
+				androidLeaderboardID = "LEADERBOARD_ID_BESTLAP_RAVINE";
 				break;
 		}
 			
-		if(ganId != string.Empty) PlayGameServices.submitScore(ganId, val, string.Empty);
+		if(androidLeaderboardID != string.Empty) PlayGameServices.submitScore(androidLeaderboardID, val, string.Empty);
 	}
 	
 	

@@ -12,16 +12,16 @@ public class ResizeMenu : MonoBehaviour {
 		
 		for(int i = 0; i < leftButtonsList.Length; i ++){
 			// Only y is read from the world position; x is replaced and z is set to 0.
-			Vector3 leftButtonScale = leftButtonsList[i].transform.position;
+			Vector3 leftButtonPosition = leftButtonsList[i].transform.position;
 			leftButtonsList[i].transform.localPosition = new Vector3(
-				(float)Screen.width / Screen.height * (-scalerFactor), leftButtonScale.y, 0);
+				(float)Screen.width / Screen.height * (-scalerFactor), leftButtonPosition.y, 0);
 			
 		}
 		
 		for(int i = 0; i < rightButtonsList.Length; i ++){
-			Vector3 rightButtonScale = rightButtonsList[i].transform.position;
+			Vector3 rightButtonPosition = rightButtonsList[i].transform.position;
 			rightButtonsList[i].transform.localPosition = new Vector3(
-				(float)Screen.width / Screen.height * scalerFactor, rightButtonScale.y, 0);
+				(float)Screen.width / Screen.height * scalerFactor, rightButtonPosition.y, 0);
 		}
 	}
 }

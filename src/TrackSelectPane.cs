@@ -97,16 +97,16 @@ public class TrackSelectPane : Pane, IEscapeBackable {
 	}
 	
 	private void TrackLeftAction(){
-		// The local variable hides the field; the index wraps around 0..3.
-		int selectedTrackNum = this.selectedTrackNum - 1;
-		if(selectedTrackNum < 0) selectedTrackNum = 3;
-		SelectTrack(selectedTrackNum);
+		// The index wraps around 0..3.
+		int trackNum = selectedTrackNum - 1;
+		if(trackNum < 0) trackNum = 3;
+		SelectTrack(trackNum);
 	}
 	
 	private void TrackRightAction(){
-		int selectedTrackNum = this.selectedTrackNum + 1;
-		if(selectedTrackNum > 3) selectedTrackNum = 0;
-		SelectTrack(selectedTrackNum);
+		int trackNum = selectedTrackNum + 1;
+		if(trackNum > 3) trackNum = 0;
+		SelectTrack(trackNum);
 	}
 
 	public void EscapeButtonAction() {
