@@ -13,13 +13,13 @@ public class CarInfo
   public CarInfo()
   {
     model = (CarModel)Random.Range(0, 6);
-    skin = UnityEngine.Random.Range(0, 4);
+    skin = Random.Range(0, 4);
   }
 
   public CarInfo(CarModel model)
   {
     this.model = model;
-    skin = UnityEngine.Random.Range(0, 4);
+    skin = Random.Range(0, 4);
   }
 
   public CarInfo(CarModel model, int skin)

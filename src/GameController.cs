@@ -48,7 +48,7 @@ public class GameController : MonoBehaviour
         // Game time runs 1.3 times faster than real time, and QuitToMain puts it back to 1.
         // Physics steps every 1/65 s of game time, so about 65 × 1.3 ≈ 84.5 steps per real second.
         Time.timeScale = 1.3f;
-        Time.fixedDeltaTime = 1 / (65.0f);
+        Time.fixedDeltaTime = 1 / 65.0f;
 
         Screen.sleepTimeout = 300;
 

@@ -6,8 +6,7 @@ public static class PlayerStats
   const string prefsKey = "PlayerStats";
 
   /// <summary>
-  /// carColorNum and trackNum are both 4; the inner per-car arrays are sized by trackNum but
-  /// indexed by skin 0..3.
+  /// Each car's row holds one count per skin colour.
   /// </summary>
   const int carNum = 6, carColorNum = 4, trackNum = 4;
 
@@ -62,7 +61,7 @@ public static class PlayerStats
     timesRacedWithCars = new int[carNum][];
 
     for (int i = 0; i < carNum; i++)
-      timesRacedWithCars[i] = new int[trackNum];
+      timesRacedWithCars[i] = new int[carColorNum];
 
     // Defaults are written back at once so the next Load finds data.
     Save();
